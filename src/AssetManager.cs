@@ -59,7 +59,7 @@ public class AssetManager : MonoBehaviour {
 			{
 				failedLoad = true;
 				Debug.Log(www.error);
-				yield return false;
+				yield break;
 			}
 			
 			manifest = (AssetBundleManifest)www.assetBundle.LoadAsset("AssetBundleManifest", typeof(AssetBundleManifest));
@@ -153,7 +153,7 @@ public class AssetManager : MonoBehaviour {
 			if (!string.IsNullOrEmpty(www.error))
 			{
 				Debug.Log(www.error);
-				yield return false;
+				yield break;
 			}
 			bundles.Add(bundleName, www.assetBundle);
 			bundleNames.Add(bundleName);

@@ -307,8 +307,7 @@ public class GamePrefs : MonoBehaviour
             // Non-positive values, including the file marker -1, skip the toggle update.
             if (num > 0)
             {
-                // Selects through the card back toggles with the table image number.
-                GameManager.guiController.cardBackToggles(num);
+                GameManager.guiController.tableImageToggles(num);
             }
 
             return num;
@@ -318,7 +317,7 @@ public class GamePrefs : MonoBehaviour
             var key = "tableImage";
             if (value > 0)
             {
-                GameManager.guiController.cardBackToggles(value);
+                GameManager.guiController.tableImageToggles(value);
             }
 
             PlayerPrefs.SetInt(key, value);

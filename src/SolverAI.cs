@@ -64,7 +64,7 @@ public class SolverAI : MonoBehaviour
 
 	/// <summary>
 	/// Per suit, the next card to play to that foundation; Start replaces each placeholder with the
-	/// Ace, and the entry moves along next as cards are played.
+	/// Ace, and the entry moves along next as cards are played, to null once the King is played.
 	/// </summary>
 	Dictionary<char, AICard> foundationTargets = new Dictionary<char, AICard>() { { 'S', new AICard() }, { 'C', new AICard() }, { 'H', new AICard() }, { 'D', new AICard() } };
 
@@ -123,15 +123,32 @@ public class SolverAI : MonoBehaviour
 		
 	}
 	
+	/// <summary>
+	/// Steps until a step plays no further card to the foundations; true only when the whole deck
+	/// is on them.
+	/// </summary>
 	public bool IsDeckWinnable(List<AICard> deck)
 	{
-		NextAction();
-		return false;
+		int played;
+		do
+		{
+			played = CardsOnFoundations();
+			NextAction();
+		} while (CardsOnFoundations() > played);
+		
+		return CardsOnFoundations() == deck.Count;
+	}
+	
+	int CardsOnFoundations()
+	{
+		return foundations.Values.Sum(foundation => foundation.Count);
 	}
 	
 	public void NextAction()
 	{
 		Debug.LogWarning("Next");
+		
+		undoStates.Push(new SolverState { locations = AllLocations().Select(location => new List<AICard>(location)).ToList(), targets = new Dictionary<char, AICard>(foundationTargets), targetIndex = _targetIndex });
 		
 		PrintCurrentState();
 		
@@ -162,11 +179,52 @@ public class SolverAI : MonoBehaviour
 		UpdateUI();
 	}
 
+	/// <summary>
+	/// Puts the cards, their locations, the foundation targets and the target value back as they
+	/// were before the last NextAction.
+	/// </summary>
 	public void UndoAction()
 	{
-		Debug.Log("TODO");
+		if (undoStates.Count == 0)
+		{
+			Debug.Log("Nothing to undo");
+		}
+		else
+		{
+			SolverState state = undoStates.Pop();
+			List<List<AICard>> locations = AllLocations();
+			for (int i = 0; i < locations.Count; i++)
+			{
+				locations[i].Clear();
+				locations[i].AddRange(state.locations[i]);
+				SetLocation(locations[i]);
+			}
+			foundationTargets = state.targets;
+			_targetIndex = state.targetIndex;
+		}
 		
 		UpdateUI();
+	}
+	
+	/// <summary>
+	/// What NextAction changes, saved before each step: a copy of every location's cards in the
+	/// order of AllLocations, the foundation targets and the target value.
+	/// </summary>
+	class SolverState
+	{
+		public List<List<AICard>> locations;
+		public Dictionary<char, AICard> targets;
+		public int targetIndex;
+	}
+	
+	Stack<SolverState> undoStates = new Stack<SolverState>();
+	
+	/// <summary>
+	/// Every list a card can be in: the foundations, the piles, the hidden piles and the stock.
+	/// </summary>
+	List<List<AICard>> AllLocations()
+	{
+		return foundations.Values.Concat(piles).Concat(hidden).Concat(new[] { stock }).ToList();
 	}
 
 	/// <summary>
@@ -244,7 +302,7 @@ public class SolverAI : MonoBehaviour
 			foreach (KeyValuePair<char, AICard> targetPair in foundationTargets)
 			{
 				/* code to move abstract card to foundation */
-				if (targetPair.Value.value == targetValue || targetPair.Value.value == nextTargetValue)
+				if (targetPair.Value != null && (targetPair.Value.value == targetValue || targetPair.Value.value == nextTargetValue))
 				{
 					if (IsAccessible(targetPair.Value))
 					{
@@ -278,7 +336,7 @@ public class SolverAI : MonoBehaviour
 				// Example: targets 3, 2, 4, 5 with target 'A' give '2'.
 				foreach (KeyValuePair<char, AICard> targetPair in foundationTargets)
 				{
-					if (cardValues.IndexOf(targetPair.Value.value) < cardValues.IndexOf(closestValue))
+					if (targetPair.Value != null && cardValues.IndexOf(targetPair.Value.value) < cardValues.IndexOf(closestValue))
 					{
 						closestValue = targetPair.Value.value;
 					}
@@ -587,7 +645,7 @@ public class SolverAI : MonoBehaviour
 		foreach (KeyValuePair<char, AICard> pair in foundationTargets)
 		{
 			t = toBePrinted;
-			toBePrinted = t + "\t" + pair.Value + " " + GetLocationString(pair.Value) + " " + IsAccessible(pair.Value);
+			toBePrinted = t + "\t" + pair.Value + " " + GetLocationString(pair.Value) + " " + (pair.Value != null && IsAccessible(pair.Value));
 		}
 		
 		/* Finish Message */
