@@ -11,6 +11,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
+	static readonly Dictionary<string, KeyCode> keys = new Dictionary<string, KeyCode> { { "space", KeyCode.Space }, { "right", KeyCode.RightArrow }, { "left", KeyCode.LeftArrow } };
+
 	public static int Main(string[] args)
 	{
 		string scene = args.Length > 0 ? args[0] : "";
@@ -24,14 +26,13 @@ public static class Program
 				string line;
 				while ((line = Console.ReadLine()) != null)
 				{
-					KeyCode? key = line.Trim() == "space" ? KeyCode.Space : line.Trim() == "right" ? KeyCode.RightArrow : line.Trim() == "left" ? KeyCode.LeftArrow : null;
-					if (key == null)
+					if (!keys.TryGetValue(line.Trim(), out KeyCode key))
 					{
 						Console.WriteLine("keys: space, right, left");
 						continue;
 					}
 					Console.WriteLine("> " + line.Trim());
-					Host.Press(key.Value);
+					Host.Press(key);
 					Host.Frame();
 					Print(solver.Grid());
 				}

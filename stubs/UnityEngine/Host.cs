@@ -15,7 +15,7 @@ namespace UnityEngine
 		/// <summary>
 		/// The game's clock advances this many seconds a frame.
 		/// </summary>
-		public const float frameTime = 0.02f;
+		const float frameTime = 0.02f;
 
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();

@@ -93,8 +93,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		readonly List<Transform> children = new List<Transform>();
-
-		public Transform parent { get; private set; }
+		Transform parent;
 
 		public int childCount { get { return children.Count; } }
 
