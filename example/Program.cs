@@ -136,14 +136,14 @@ public static class Scenes
 	/// <summary>
 	/// A canvas with the four parents that AITestUI reads, a SolverAI and an AITestUI.
 	/// </summary>
-	public static SolverScene Solver(bool runTestMode)
+	public static SolverScene Solver(bool runTestMode, int stockSlots = 24)
 	{
 		SolverScene scene = new SolverScene();
 		GameObject canvas = new GameObject("Canvas");
 		GameObject hidden = Columns(canvas, "Hidden", 6, scene);
 		GameObject piles = Columns(canvas, "Pile", 13, scene);
 		GameObject foundations = Column(canvas, "Foundations", 4, scene);
-		GameObject stock = Column(canvas, "Stock", 24, scene);
+		GameObject stock = Column(canvas, "Stock", stockSlots, scene);
 		AITestUI testUI = Host.Add<AITestUI>(canvas, ("hiddenParent", hidden.transform), ("pilesParent", piles.transform), ("foundationParent", foundations.transform), ("stockParent", stock.transform));
 		scene.solver = Host.Add<SolverAI>(canvas, ("testUI", testUI), ("runTestMode", runTestMode));
 		Host.Set(testUI, ("solver", scene.solver));

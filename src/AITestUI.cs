@@ -119,7 +119,7 @@ public class AITestUI : MonoBehaviour {
             // dataString for the slots shown.
             for (int i = 0; i < list.Length; i++)
             {
-                if (i < dataString.Count)
+                if (i < dataString.Count && list[i] != null)
                 {
                     list[i].text = dataString[i];
                     list[i].color = dataColor[i];

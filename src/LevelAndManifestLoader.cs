@@ -43,6 +43,8 @@ public class LevelAndManifestLoader : MonoBehaviour {
 				yield break;
 			}
 			
+			// Survives the scene load, so this coroutine resumes to unload the bundle.
+			DontDestroyOnLoad(gameObject);
 			// The scene loads after this frame, so the bundle is unloaded only after one yield.
 			SceneManager.LoadScene(sceneName);
 			

@@ -45,6 +45,9 @@ public class LevelVariantLoader : MonoBehaviour {
 				Debug.Log(www.error);
 				yield break;
 			}
+			
+			// Loads the variant, which stays loaded for the scene.
+			AssetBundle variantBundle = www.assetBundle;
 		}
 		
 		using (WWW www = WWW.LoadFromCacheOrDownload(path + bundleName, manifest.GetAssetBundleHash(bundleName)))
@@ -56,6 +59,8 @@ public class LevelVariantLoader : MonoBehaviour {
 				yield break;
 			}
 			
+			// Survives the scene load, so this coroutine resumes to unload the bundle.
+			DontDestroyOnLoad(gameObject);
 			SceneManager.LoadScene(sceneName);
 			
 			yield return null;

@@ -21,6 +21,8 @@ public class SimpleLevelLoader : MonoBehaviour {
 				yield break;
 			}
 			
+			// Survives the scene load, so this coroutine resumes to unload the bundle.
+			DontDestroyOnLoad(gameObject);
 			SceneManager.LoadScene(sceneName);
 			
 			yield return null;

@@ -238,9 +238,8 @@ public class SolverAI : MonoBehaviour
 		
 		checkedCards.Add(cardToMove);
 		
-		if (canMoveToFoundation && IsAccessible(cardToMove))
+		if (canMoveToFoundation && IsAccessible(cardToMove) && MoveCardToFoundation(cardToMove, null))
 		{
-			MoveCardToFoundation(cardToMove, null);
 			return true;
 		}
 		
@@ -265,7 +264,7 @@ public class SolverAI : MonoBehaviour
 			
 			if (pl.location.IndexOf(pl) > 0)
 			{
-				while (!IsAccessible(pl))
+				if (!IsAccessible(pl))
 				{
 					continue;
 				}
@@ -509,18 +508,19 @@ public class SolverAI : MonoBehaviour
 		
 		List<List<AICard>> foundationLocations = new List<List<AICard>>();
 		
+		// A suit whose King is played has no target, so nothing of it is left to search.
 		if (targetIsRed)
 		{
-			foundationLocations.Add(foundationTargets['S'].location);
-			foundationLocations.Add(foundationTargets['C'].location);
+			foundationLocations.Add(foundationTargets['H']?.location);
+			foundationLocations.Add(foundationTargets['D']?.location);
 		}
 		else
 		{
-			foundationLocations.Add(foundationTargets['H'].location);
-			foundationLocations.Add(foundationTargets['D'].location);
+			foundationLocations.Add(foundationTargets['S']?.location);
+			foundationLocations.Add(foundationTargets['C']?.location);
 		}
 		
-		foreach (List<AICard> piles in foundationLocations)
+		foreach (List<AICard> piles in foundationLocations.Where(location => location != null))
 		{
 			foreach (AICard card in piles)
 			{

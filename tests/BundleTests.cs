@@ -30,8 +30,9 @@ public class BundleTests : HostTest
 	{
 		string bundles = Path.Combine(folder, "bundles");
 		AssetManager assets = Manager(bundles);
-		Scenes.RunUntil(() => Host.time >= 1f);
+		string log = Log(() => Scenes.RunUntil(() => Host.time >= 1f));
 		Assert.False(assets.isReady);
+		Assert.DoesNotContain("Exception", log);
 
 		Directory.CreateDirectory(Path.Combine(bundles, "Android"));
 		foreach (string file in new[] { "Android", "kl_textures" })

@@ -1,14 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 public class SolverTests : HostTest
 {
-	static SolverScene Deal(bool runTestMode, int seed)
+	static SolverScene Deal(bool runTestMode, int seed, int stockSlots = 24)
 	{
 		Random.InitState(seed);
-		SolverScene scene = Scenes.Solver(runTestMode);
+		SolverScene scene = Scenes.Solver(runTestMode, stockSlots);
 		Host.Frame();
 		return scene;
 	}
@@ -42,6 +43,16 @@ public class SolverTests : HostTest
 		{
 			Assert.Equal(slot.text[0] == 'H' || slot.text[0] == 'D', slot.color.Equals(Color.red));
 		}
+	}
+
+	[Fact]
+	public void StockCardsBeyondTheSlotsAreLeftOut()
+	{
+		SolverScene scene = null;
+		string log = Log(() => scene = Deal(true, 1, 10));
+
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(10, Cards(scene, "Stock").Length);
 	}
 
 	[Fact]
@@ -85,12 +96,12 @@ public class SolverTests : HostTest
 	}
 
 	[Theory]
-	[InlineData(1, false)]
-	[InlineData(56900, true)]
+	[InlineData(1835, false)]
+	[InlineData(10478, true)]
 	public void SolvedOnlyWhenEveryCardReachedTheFoundations(int seed, bool solved)
 	{
 		SolverScene scene = null;
-		string log = Log(() => scene = Deal(false, seed));
+		string log = Log(() => Assert.True(Task.Run(() => scene = Deal(false, seed)).Wait(10000), "The solver hangs"));
 
 		Assert.Contains("Solved? " + solved, log);
 		Assert.Equal(solved, Cards(scene, "Foundations").SequenceEqual(new[] { "SK", "CK", "HK", "DK" }));
