@@ -41,14 +41,14 @@ public class GamePrefs : MonoBehaviour
         {
             GameManager.guiController.setCardBack(cardBackNumber);
         }
-        int tableImagenum = tableImage;
-        if (tableImagenum == -1)
+        int tableImageNumber = tableImage;
+        if (tableImageNumber == -1)
         {
             GameManager.photoLoader.loadTableImageFromFile();
         }
         else
         {
-            GameManager.guiController.setTableImage(tableImagenum);
+            GameManager.guiController.setTableImage(tableImageNumber);
         }
         GameManager.guiController.setCardFrame(cardFrame);
         GameManager.guiController.setCardFront(cardFront);
@@ -156,7 +156,7 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
             // Only a stored 1 counts as true; any other integer reads as false.
-            var v = PlayerPrefs.GetInt(key) == 1 ? true : false;
+            var v = PlayerPrefs.GetInt(key) == 1;
             isVegas = v;
             // Every read refreshes the GUI toggles, so reading this property is not free of side
             // effects.
@@ -186,10 +186,10 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
 
-            int num = PlayerPrefs.GetInt(key);
+            int cardsToDraw = PlayerPrefs.GetInt(key);
             // Reading keeps the game's draw count in step with the saved value.
-            GameManager.gameScript.CardsToDraw = num;
-            return num;
+            GameManager.gameScript.CardsToDraw = cardsToDraw;
+            return cardsToDraw;
         }
         set
         {
@@ -212,7 +212,7 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.SetInt(key, 1);
                 PlayerPrefs.Save();
             }
-            var v = (PlayerPrefs.GetInt(key) == 1 ? true : false);
+            var v = PlayerPrefs.GetInt(key) == 1;
             redrawAllowed = v;
             return v;
         }
@@ -220,7 +220,7 @@ public class GamePrefs : MonoBehaviour
         {
             var key = "canFoundationPull";
             PlayerPrefs.SetInt(key, value ? 1 : 0);
-            redrawAllowed = value ? true : false;
+            redrawAllowed = value;
             PlayerPrefs.Save();
         }
     }
@@ -236,7 +236,7 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.SetInt(key, 1);
                 PlayerPrefs.Save();
             }
-            var v = (PlayerPrefs.GetInt(key) == 1 ? true : false);
+            var v = PlayerPrefs.GetInt(key) == 1;
             isRightHand = v;
             // This getter is the only one that tolerates a missing guiController.
             if (GameManager.guiController != null)
@@ -249,7 +249,7 @@ public class GamePrefs : MonoBehaviour
         {
             var key = "isRightHand";
             PlayerPrefs.SetInt(key, value ? 1 : 0);
-            isRightHand = value ? true : false;
+            isRightHand = value;
             GameManager.guiController.rightHandToggles(value);
             PlayerPrefs.Save();
         }
@@ -270,14 +270,14 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
 
-            var num = PlayerPrefs.GetInt(key);
+            var backNumber = PlayerPrefs.GetInt(key);
             // Non-positive values have no toggle to select.
-            if (num > 0)
+            if (backNumber > 0)
             {
-                GameManager.guiController.cardBackToggles(num);
+                GameManager.guiController.cardBackToggles(backNumber);
             }
 
-            return num;
+            return backNumber;
         }
         set
         {
@@ -303,14 +303,14 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
 
-            var num = PlayerPrefs.GetInt(key);
+            var imageNumber = PlayerPrefs.GetInt(key);
             // Non-positive values, including the file marker -1, skip the toggle update.
-            if (num > 0)
+            if (imageNumber > 0)
             {
-                GameManager.guiController.tableImageToggles(num);
+                GameManager.guiController.tableImageToggles(imageNumber);
             }
 
-            return num;
+            return imageNumber;
         }
         set
         {
@@ -336,10 +336,10 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
 
-            var num = PlayerPrefs.GetInt(key);
+            var frontNumber = PlayerPrefs.GetInt(key);
 
-            GameManager.guiController.cardFrontToggles(num);
-            return num;
+            GameManager.guiController.cardFrontToggles(frontNumber);
+            return frontNumber;
         }
         set
         {
@@ -365,8 +365,7 @@ public class GamePrefs : MonoBehaviour
                 PlayerPrefs.Save();
             }
 
-            var num = PlayerPrefs.GetInt(key);
-            return num;
+            return PlayerPrefs.GetInt(key);
         }
         set
         {
