@@ -402,10 +402,10 @@ public class SolverAI : MonoBehaviour
 		/* unover card under start of palette*/
 		if (piles.Contains(oldLocation) && oldLocation.Count == 0)
 		{
-			int hiddenkey = piles.IndexOf(oldLocation);
-			if (hidden[hiddenkey].Count > 0)
+			int hiddenIndex = piles.IndexOf(oldLocation);
+			if (hidden[hiddenIndex].Count > 0)
 			{
-				MoveCard(hidden[hiddenkey][0], oldLocation);
+				MoveCard(hidden[hiddenIndex][0], oldLocation);
 			}
 		}
 		
@@ -520,9 +520,9 @@ public class SolverAI : MonoBehaviour
 			foundationLocations.Add(foundationTargets['C']?.location);
 		}
 		
-		foreach (List<AICard> piles in foundationLocations.Where(location => location != null))
+		foreach (List<AICard> targetLocation in foundationLocations.Where(location => location != null))
 		{
-			foreach (AICard card in piles)
+			foreach (AICard card in targetLocation)
 			{
 				if (card.value == findTargetValue)
 				{
@@ -641,27 +641,23 @@ public class SolverAI : MonoBehaviour
 		/* Find Foundation Targets */
 		string toBePrinted = "Targets\n";
 		
-		string t;
 		foreach (KeyValuePair<char, AICard> pair in foundationTargets)
 		{
-			t = toBePrinted;
-			toBePrinted = t + "\t" + pair.Value + " " + GetLocationString(pair.Value) + " " + (pair.Value != null && IsAccessible(pair.Value));
+			toBePrinted += "\t" + pair.Value + " " + GetLocationString(pair.Value) + " " + (pair.Value != null && IsAccessible(pair.Value));
 		}
 		
 		/* Finish Message */
 		toBePrinted += "\nFoundations";
 		foreach (KeyValuePair<char, List<AICard>> pair in foundations)
 		{
-			t = toBePrinted;
-			toBePrinted = t + "\n\t" + pair.Key + ": " + FormatLocationContents(pair.Value);
+			toBePrinted += "\n\t" + pair.Key + ": " + FormatLocationContents(pair.Value);
 		}
 		
 		toBePrinted += "\nPiles";
 		
 		for (int i = 0; i < piles.Count; i++)
 		{
-			t = toBePrinted;
-			toBePrinted = t + "\n\tP_" + (i + 1) + ": " + FormatLocationContents(piles[i]);
+			toBePrinted += "\n\tP_" + (i + 1) + ": " + FormatLocationContents(piles[i]);
 			if (piles[i].Count > 1)
 			{
 				Debug.LogError(piles[i][0] + " " + piles[i][1]);
@@ -670,8 +666,7 @@ public class SolverAI : MonoBehaviour
 		toBePrinted += "\nHidden";
 		for (int i = 0; i < hidden.Count; i++)
 		{
-			t = toBePrinted;
-			toBePrinted = t + "\n\tH_" + (i + 1) + ": " + FormatLocationContents(hidden[i]);
+			toBePrinted += "\n\tH_" + (i + 1) + ": " + FormatLocationContents(hidden[i]);
 		}
 		toBePrinted += "\nStock\n\t" + FormatLocationContents(stock);
 		
